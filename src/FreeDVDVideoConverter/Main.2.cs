@@ -36,7 +36,7 @@ namespace FreeDVDVideoConverter
                     // user is asked to choose again before conversion continues.
                     GetProvider().set(Defs.PN.OutputFolder.ToString(), FileUtils.GetMyVideoFolderPath());
 
-                    ChooseOutputFolder();
+                    OnBrowseOutputFolder(this, EventArgs.Empty);
                 }
             }
 

@@ -6,6 +6,7 @@ using DVDVideoSoft.Utils;
 using DVSDVDVideoConverter;
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -15,6 +16,152 @@ namespace FreeDVDVideoConverter
     // ReSharper disable once InconsistentNaming
     public partial class Main : DvsMain
     {
+        private FormProgress progressDialog;
+        private FormProgress progressForm;
+        private OptionsForm optionsForm;
+
+        /// <summary>
+        /// Fills the input, profile and language lists and the output folder, then reads the titles. Run again
+        /// from File > load, it clears before it fills.
+        /// </summary>
+        private void Main_Load(object sender, EventArgs e)
+        {
+            inputComboBox.Items.Clear();
+            profileComboBox.Items.Clear();
+            cultureMenu.DropDownItems.Clear();
+            foreach (DriveInfo drive in DriveInfo.GetDrives())
+            {
+                if (drive.DriveType == DriveType.CDRom)
+                {
+                    inputComboBox.Items.Add(drive.Name);
+                }
+            }
+            string lastInput = GetProvider().getString(PN.LastInputFolder.ToString());
+            if (lastInput != "" && !inputComboBox.Items.Contains(lastInput))
+            {
+                inputComboBox.Items.Add(lastInput);
+            }
+            foreach (string culture in locMgr.SupportedCultures)
+            {
+                ToolStripMenuItem item = new ToolStripMenuItem(CultureInfo.GetCultureInfo(culture).NativeName);
+                item.Tag = culture;
+                item.Checked = culture == Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
+                item.Click += (s, a) => ApplyCulture(culture);
+                cultureMenu.DropDownItems.Add(item);
+            }
+            // The box is filled before a profile is selected, as selecting one validates and stores it.
+            outputFolderTextBox.Text = getOutputFolder();
+            profileComboBox.Items.AddRange(Preset.All);
+            profileComboBox.SelectedIndex = 0;
+            refreshTimer.Start();
+            if (inputComboBox.Items.Count > 0)
+            {
+                inputComboBox.SelectedIndex = Math.Max(0, inputComboBox.Items.IndexOf(lastInput));
+            }
+            else
+            {
+                ReadDvd();
+            }
+        }
+
+        private void OnInputChanged(object sender, EventArgs e)
+        {
+            if (inputComboBox.SelectedIndex < 0)
+            {
+                return;
+            }
+            GetProvider().set(PN.LastInputFolder.ToString(), inputComboBox.SelectedItem);
+            ReadDvd();
+        }
+
+        private void OnInputButtonClick(object sender, EventArgs e)
+        {
+            FolderBrowserDialog dlgIn = new FolderBrowserDialog();
+            if (DialogResult.OK != dlgIn.ShowDialog())
+            {
+                return;
+            }
+            if (!inputComboBox.Items.Contains(dlgIn.SelectedPath))
+            {
+                inputComboBox.Items.Add(dlgIn.SelectedPath);
+            }
+            inputComboBox.SelectedItem = dlgIn.SelectedPath;
+        }
+
+        private void OnSecondaryChanged(object sender, EventArgs e)
+        {
+            GetProvider().set(PN.SubTitleLanguage.ToString(), secondaryComboBox.SelectedIndex > 0 ? (string)secondaryComboBox.SelectedItem : "");
+            LoadDvdTitles();
+        }
+
+        private void OnSecondaryButtonClick(object sender, EventArgs e)
+        {
+            ReadDvd();
+        }
+
+        private void OnProfileChanged(object sender, EventArgs e)
+        {
+            SetOutputFolderText();
+        }
+
+        private Preset GetSelectedPreset()
+        {
+            return profileComboBox.SelectedItem as Preset;
+        }
+
+        private OutputFormat GetAsOutputFormatValue()
+        {
+            return GetSelectedPreset().Format;
+        }
+
+        /// <summary>
+        /// On a failed check the stored output folder is put back into the box.
+        /// </summary>
+        private bool IsOutputFolderValid()
+        {
+            string strFullOutputFolder;
+            if (FileUtils.CheckOutputFolder(outputFolderTextBox.Text, out strFullOutputFolder))
+            {
+                return true;
+            }
+            outputFolderTextBox.Text = getOutputFolder();
+            return false;
+        }
+
+        private void UpdateSpaceInfo()
+        {
+            DriveInfo drive = new DriveInfo(Path.GetPathRoot(getOutputFolder()));
+            hintLabel.Text = string.Format("{0} {1:0.0} GB", drive.Name, drive.AvailableFreeSpace / 1073741824.0);
+        }
+
+        private void OnFileMenuClick(object sender, EventArgs e)
+        {
+            loadMenuItem.Enabled = !IsConverting();
+        }
+
+        private void OnConvertMenuClick(object sender, EventArgs e)
+        {
+            convertStateMenuItem.Enabled = IsConverting();
+        }
+
+        private void OnStateChanged(object sender, EventArgs e)
+        {
+            CancelConversion();
+        }
+
+        private void OnFileActionClick(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void OnMainFormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (IsConverting())
+            {
+                CancelConversion();
+            }
+        }
+
         private FormProgress GetOrCreateProgressForm()
         {
             if (null == progressForm)
@@ -94,7 +241,7 @@ namespace FreeDVDVideoConverter
             if (!FileUtils.CheckOutputFolder(strNewOutputFolder, out strNewFullOutputFolder))
             {
                 MessageBox.Show(strNewFullOutputFolder, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                UpdateConvertStatus();
+                UpdateStatus();
                 outputFolderTextBox.Focus();
                 return;
             }

@@ -191,6 +191,6 @@ namespace FreeDVDVideoConverter
         /// Members take consecutive values from 0, so PriorityIndex is 4; inserting or reordering
         /// members changes the number of every later one.
         /// </summary>
-        public enum SettingKey { LastInputFolder = 0, TitleIndex, LastAudioTrackLanguage, SubTitleLanguage, PriorityIndex }
+        public enum PN { LastInputFolder = 0, TitleIndex, LastAudioTrackLanguage, SubTitleLanguage, PriorityIndex }
     }
 }

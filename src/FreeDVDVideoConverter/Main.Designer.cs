@@ -415,7 +415,7 @@ namespace FreeDVDVideoConverter
             this.MaximizeBox = false;
             this.Name = ResourceLoader.DecryptString(8810);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnMainFormClosing);
-            this.Load += new System.EventHandler(this.OnMainLoad);
+            this.Load += new System.EventHandler(this.Main_Load);
             this.mainMenuStrip.ResumeLayout(false);
             this.mainMenuStrip.PerformLayout();
             this.ResumeLayout(false);
@@ -423,5 +423,18 @@ namespace FreeDVDVideoConverter
         }
 
         #endregion
+
+        private Label inputLabel, infoLabel, outputFolderLabel, hintLabel, profileLabel, statusLabel, cultureStatusLabel, secondaryLabel, footerLabel;
+        private ComboBox inputComboBox, profileComboBox, secondaryComboBox;
+        private Button optionsButton, convertButton, browseButton, openFolderButton, inputButton, secondaryButton;
+        private TextBox outputFolderTextBox;
+        private Timer refreshTimer;
+        private MenuStrip mainMenuStrip;
+        private ToolStripMenuItem fileMenu, loadMenuItem, fileCommandMenuItem, fileActionMenuItem, refreshMenuItem;
+        private ToolStripMenuItem convertMenu, convertMenuItem, convertOptionMenuItem, convertStateMenuItem;
+        private ToolStripMenuItem toolsMenu, shutDownMenuItem, outputFolderMenuItem, cultureMenu, optionsMenuItem;
+        private ToolStripMenuItem helpMenu, guidesMenuItem, checkUpdatesMenuItem, companyMenuItem;
+        private ToolStripSeparator fileSeparator1, fileSeparator2, fileSeparator3, convertSeparator, toolsSeparator1, toolsSeparator2, helpSeparator;
+        private LinkLabel companyLinkLabel;
     }
 }

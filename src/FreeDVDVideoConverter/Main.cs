@@ -12,6 +12,53 @@ namespace FreeDVDVideoConverter
 {
     public partial class Main : DvsMain
     {
+        private readonly IList<ConversionItem> conversionItems = new List<ConversionItem>();
+        private IAVConverter converter;
+
+        public Main()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Reads the disc of the last input folder and offers No and its subtitle languages, with the stored
+        /// one selected.
+        /// </summary>
+        private void ReadDvd()
+        {
+            LoadDvdTitles();
+            secondaryComboBox.SelectedIndexChanged -= OnSecondaryChanged;
+            secondaryComboBox.Items.Clear();
+            secondaryComboBox.Items.Add(CommonData.No);
+            foreach (ConversionItem item in conversionItems)
+            {
+                foreach (Subtitle subtitle in ((DVDConversionInfo)item.Info).DVDTitle.Subtitles)
+                {
+                    if (!secondaryComboBox.Items.Contains(subtitle.lang1iso6392))
+                    {
+                        secondaryComboBox.Items.Add(subtitle.lang1iso6392);
+                    }
+                }
+            }
+            secondaryComboBox.SelectedIndex = Math.Max(0, secondaryComboBox.Items.IndexOf(GetProvider().getString(PN.SubTitleLanguage.ToString())));
+            secondaryComboBox.SelectedIndexChanged += OnSecondaryChanged;
+        }
+
+        /// <summary>
+        /// The name of the DVD folder: ".../MOVIE" and ".../MOVIE/VIDEO_TS" both give "MOVIE".
+        /// </summary>
+        private static string GetInputFolderName(string path)
+        {
+            path = path.TrimEnd(System.IO.Path.DirectorySeparatorChar);
+            string name = System.IO.Path.GetFileName(path);
+            return name.Equals("VIDEO_TS", StringComparison.OrdinalIgnoreCase) ? System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(path)) : name;
+        }
+
+        protected override void SetTranslateText()
+        {
+            UpdateStatus();
+        }
+
         /// <summary>
         /// Builds one conversion entry per readable title of the DVD in the last-used input folder.
         /// Every exit path ends in UpdateStatus, so the status label and the convert controls

@@ -9,6 +9,9 @@ namespace Launcher
 {
 	internal static partial class Bootstrap
 	{
+		/// <summary>Application-settings hook of this bootstrap.</summary>
+		static partial void ConfigureApplication(CustomApplication app);
+
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static void StartApplication()
 		{

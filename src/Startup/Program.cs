@@ -13,6 +13,16 @@ namespace Startup
 {
     internal static partial class AppBootstrap
     {
+        [STAThread]
+        static void Main()
+        {
+            FreeDVDVideoConverter.Main.InitializeApplication();
+            RunStartup();
+        }
+
+        /// <summary>Application-settings hook of this bootstrap.</summary>
+        static partial void ConfigureInstance(SingleInstanceApplication app);
+
         /// <summary>
         /// Entry sequence: splash first, then the single-instance application run, with the splash
         /// closed on every exit path.
