@@ -160,7 +160,7 @@ namespace DVDVideoSoft.AppFx
         public static IList<string> GetSupportedCultures(Assembly program)
         {
             string satellite = program.GetName().Name + ".resources.dll";
-            return new[] { "en" }.Concat(Directory.GetDirectories(Path.GetDirectoryName(program.Location))
+            return new[] { "en" }.Concat(Directory.GetDirectories(AppDomain.CurrentDomain.BaseDirectory)
                 .Where(dir => File.Exists(Path.Combine(dir, satellite))).Select(Path.GetFileName)).ToList();
         }
 
@@ -239,7 +239,7 @@ namespace DVDVideoSoft.AppFx
         {
             string url = provider.getString(Defs.PN.UpdateUrl.ToString());
             if (url == "")
-                url = new Uri(Path.Combine(Path.GetDirectoryName(typeof(UpdateChecker).Assembly.Location), "version.txt")).AbsoluteUri;
+                url = new Uri(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "version.txt")).AbsoluteUri;
             string text;
             try
             {
