@@ -12,6 +12,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
+using DVDVideoSoft.DialogForms;
 using DVDVideoSoft.Utils;
 
 namespace DVDVideoSoft.AppFx
@@ -67,6 +68,14 @@ namespace DVDVideoSoft.AppFx
             locMgr.Add(this);
             updateChecker = new UpdateChecker(provider, GetType().Assembly.GetName().Version);
             themeLoader.Load(provider.getString(Defs.PN.Theme.ToString()));
+            Application.ThreadException += OnThreadException;
+        }
+
+        /// <summary>An error in a handler is logged and shown; the program goes on.</summary>
+        private void OnThreadException(object sender, ThreadExceptionEventArgs e)
+        {
+            Log.Error(BaseLog.ExceptionToString(e.Exception));
+            new ShowRetCodeForm(Programs.GetHumanName(GetType().Assembly.GetName().Name), e.Exception.Message, ShowRetCodeForm.Mode.InternalError).ShowModal(this);
         }
 
         public SettingsProvider GetProvider()
@@ -191,18 +200,18 @@ namespace DVDVideoSoft.AppFx
 
     public class ThemeLoader
     {
-        public static readonly string[] Names = { "Light", "Dark" };
+        public static readonly string[] Names = { "Light", "Blue" };
 
         public string Name { get; private set; }
 
         public Color BackColor
         {
-            get { return Name == "Dark" ? Color.FromArgb(45, 45, 48) : SystemColors.Control; }
+            get { return Name == "Blue" ? Color.LightSteelBlue : SystemColors.Control; }
         }
 
         public Color ForeColor
         {
-            get { return Name == "Dark" ? Color.WhiteSmoke : SystemColors.ControlText; }
+            get { return Name == "Blue" ? Color.Navy : SystemColors.ControlText; }
         }
 
         /// <summary>Picks the named theme, the first one for an unknown name.</summary>
@@ -233,7 +242,7 @@ namespace DVDVideoSoft.AppFx
 
         /// <summary>
         /// Reads the newest version from the update address in settings, by default the version file beside
-        /// this library, and tells whether it is newer than the running one.
+        /// the program, and tells whether it is newer than the running one.
         /// </summary>
         public void checkForUpdate(bool silent, bool automatic)
         {
