@@ -68,14 +68,18 @@ namespace DVDVideoSoft.AppFx
             locMgr.Add(this);
             updateChecker = new UpdateChecker(provider, GetType().Assembly.GetName().Version);
             themeLoader.Load(provider.getString(Defs.PN.Theme.ToString()));
+        }
+
+        static DvsMain()
+        {
             Application.ThreadException += OnThreadException;
         }
 
         /// <summary>An error in a handler is logged and shown; the program goes on.</summary>
-        private void OnThreadException(object sender, ThreadExceptionEventArgs e)
+        private static void OnThreadException(object sender, ThreadExceptionEventArgs e)
         {
             Log.Error(BaseLog.ExceptionToString(e.Exception));
-            new ShowRetCodeForm(Programs.GetHumanName(GetType().Assembly.GetName().Name), e.Exception.Message, ShowRetCodeForm.Mode.InternalError).ShowModal(this);
+            new ShowRetCodeForm(Programs.GetHumanName(Application.ProductName), e.Exception.Message, ShowRetCodeForm.Mode.InternalError).ShowModal();
         }
 
         public SettingsProvider GetProvider()
