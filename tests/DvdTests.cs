@@ -54,6 +54,19 @@ namespace FreeDVDVideoConverter.Tests
         }
 
         [Fact]
+        public void TheChosenProfileSetsTheExtensionOfTheOutputFiles()
+        {
+            Ui.Run(() =>
+            {
+                Main main = Ui.NewMain(Ui.Dvd, "OutputFolder", "/videos");
+                Ui.Get<ComboBox>(main, "profileComboBox").SelectedIndex = 1;
+                Ui.Call(main, "ProcessConversionItems");
+                Assert.Equal("/videos/MOVIE - Title 2.mkv", Ui.Get<IList<ConversionItem>>(main, "conversionItems")[1].OutFilePath);
+                main.Close();
+            });
+        }
+
+        [Fact]
         public void TheFolderNameOfTheDvdSkipsVideoTs()
         {
             Assert.Equal("MOVIE", Ui.Call(typeof(Main), "GetInputFolderName", "/media/MOVIE/VIDEO_TS"));

@@ -79,6 +79,17 @@ namespace FreeDVDVideoConverter.Tests
         }
 
         [Fact]
+        public void TheExitItemClosesTheWindow()
+        {
+            Ui.Run(() =>
+            {
+                Main main = Ui.NewMain(Ui.EmptyFolder("nodvd"));
+                Ui.Get<ToolStripMenuItem>(main, "fileActionMenuItem").PerformClick();
+                Assert.True(main.IsDisposed);
+            });
+        }
+
+        [Fact]
         public void APriorityIndexIsAppliedToTheEncoderAndStoredEvenOutOfRange()
         {
             Ui.Run(() =>
