@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Media;
 using System.Net;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -100,10 +99,10 @@ namespace DVDVideoSoft.AppFx
                 splash.Close();
         }
 
+        /// <summary>Stand-in for the sound device: logs the finish sound and plays nothing.</summary>
         protected void PlayFinishSound(Functions.FinishSound sound)
         {
             Log.Debug("Finish sound: " + sound);
-            (sound == Functions.FinishSound.Success ? SystemSounds.Asterisk : SystemSounds.Hand).Play();
         }
 
         /// <summary>Applies the loaded theme's colours; the controls without colours of their own take them.</summary>
