@@ -90,8 +90,6 @@ namespace DVDVideoSoft.AppFxApi
         private readonly List<Title> titles = new List<Title>();
         private readonly Dictionary<int, int> properties = new Dictionary<int, int>();
         private readonly ManualResetEvent clientReady = new ManualResetEvent(false);
-        private string key;
-        private string tempPath;
         private string dvdFolder;
         private BackgroundWorker worker;
         private Process encoder;
@@ -126,16 +124,16 @@ namespace DVDVideoSoft.AppFxApi
             }
         }
 
+        // The key and the temporary folder are taken and not used: HandBrakeCLI writes straight to the output file.
         public void Init(string key, bool trial)
         {
-            this.key = key;
         }
 
         public void SetTempPath(string path)
         {
-            tempPath = path;
         }
 
+        /// <summary>Kept and not applied: property 1 is encoding acceleration, and no hardware encoder is here.</summary>
         public void SetProperty(int id, int value)
         {
             properties[id] = value;
