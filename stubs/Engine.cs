@@ -90,7 +90,6 @@ namespace DVDVideoSoft.AppFxApi
         private readonly List<Title> titles = new List<Title>();
         private readonly Dictionary<int, int> properties = new Dictionary<int, int>();
         private readonly ManualResetEvent clientReady = new ManualResetEvent(false);
-        private string dvdFolder;
         private BackgroundWorker worker;
         private Process encoder;
         private ProcessPriorityClass priority = ProcessPriorityClass.Normal;
@@ -153,7 +152,6 @@ namespace DVDVideoSoft.AppFxApi
         public bool OpenAsDVD(string folder)
         {
             titles.Clear();
-            dvdFolder = folder;
             StringBuilder errors = new StringBuilder();
             string text;
             using (Process scan = StartHandBrake(string.Format("--json --scan -t 0 --min-duration 0 -i \"{0}\"", folder), errors))
@@ -213,7 +211,7 @@ namespace DVDVideoSoft.AppFxApi
             {
                 ProceedToNextItem?.Invoke(this, new EventArgs<int>(i));
                 DVDConversionInfo info = (DVDConversionInfo)items[i].Info;
-                string args = string.Format("-i \"{0}\" -t {1} --min-duration 0 -o \"{2}\" -e {3}", dvdFolder, info.DVDTitle.TitleNumber, items[i].OutFilePath, format.Encoder);
+                string args = string.Format("-i \"{0}\" -t {1} --min-duration 0 -o \"{2}\" -e {3}", items[i].Source, info.DVDTitle.TitleNumber, items[i].OutFilePath, format.Encoder);
                 if (info.SelectedAudioTrackIds.Count > 0)
                     args += " -a " + string.Join(",", info.SelectedAudioTrackIds.Select(id => id + 1));
                 if (info.SubtitleId >= 0)

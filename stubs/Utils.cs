@@ -219,8 +219,12 @@ namespace DVDVideoSoft.Utils
     {
         public ConversionItem(string source, string outputFolder, object info, object tag)
         {
+            Source = source;
             Info = info;
         }
+
+        /// <summary>The DVD folder that the title is read from.</summary>
+        public string Source { get; private set; }
 
         public object Info { get; private set; }
 

@@ -55,6 +55,13 @@ namespace FreeDVDVideoConverter.Tests
                 Assert.Equal("de", main.GetProvider().getString("Culture"));
                 Assert.Equal("Keine DVD gefunden", Ui.Get<Label>(main, "cultureStatusLabel").Text);
                 main.Close();
+
+                Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("fr");
+                main = Ui.NewMain(Ui.EmptyFolder("nodvd"));
+                items = Ui.Get<ToolStripMenuItem>(main, "cultureMenu").DropDownItems;
+                items[1].PerformClick();
+                Assert.True(((ToolStripMenuItem)items[1]).Checked);
+                main.Close();
                 UseEnglish();
             });
         }

@@ -247,22 +247,24 @@ namespace FreeDVDVideoConverter
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnBrowseOutputFolder2(object e, System.EventArgs o)
         {
-            FolderBrowserDialog folderDlg = new FolderBrowserDialog();
-            if (Directory.Exists(getOutputFolder()))
-                folderDlg.SelectedPath = getOutputFolder();
+            using (FolderBrowserDialog folderDlg = new FolderBrowserDialog())
+            {
+                if (Directory.Exists(getOutputFolder()))
+                    folderDlg.SelectedPath = getOutputFolder();
 
-            if (folderDlg.ShowDialog() != DialogResult.OK)
-                return;
+                if (folderDlg.ShowDialog() != DialogResult.OK)
+                    return;
 
-            outputFolderTextBox.Text = folderDlg.SelectedPath;
-            outputFolderTextBox.Refresh();
-
-            // Refreshes again after validation so any change it made to the box shows before space
-            // info is updated.
-            if (!IsOutputFolderValid())
+                outputFolderTextBox.Text = folderDlg.SelectedPath;
                 outputFolderTextBox.Refresh();
 
-            UpdateSpaceInfo();
+                // Refreshes again after validation so any change it made to the box shows before space
+                // info is updated.
+                if (!IsOutputFolderValid())
+                    outputFolderTextBox.Refresh();
+
+                UpdateSpaceInfo();
+            }
         }
 
         /// <summary>
@@ -312,7 +314,7 @@ namespace FreeDVDVideoConverter
             {
                 string baseName = "";
                 // Any failure here (empty or relative path, drive not ready) is logged and the
-                // item keeps whatever baseName held at that point, so naming still proceeds.
+                // default file name with the profile's extension is used, so naming still proceeds.
                 try
                 {
                     baseName = GetProvider().getString(PN.LastInputFolder.ToString());
@@ -341,6 +343,7 @@ namespace FreeDVDVideoConverter
                 catch(Exception ex)
                 {
                     Log.Debug(string.Format("Destination drive name not found, error: {0}", ex.ToString()));
+                    baseName = Path.ChangeExtension(StringResources.DefaultFileName, string.Format(".{0}", GetAsOutputFormatValue().Extension));
                 }
 
                 Log.Debug(string.Format("Destination drive found: {0}", baseName));
@@ -352,9 +355,7 @@ namespace FreeDVDVideoConverter
                 {
                     var dvdInfo = x.Info as DVDConversionInfo;
 
-                    // Example: base "Movie.mp4" and title 3 give "Movie - Title 3.mp4". If the
-                    // first block threw, baseName may still be the raw input folder path or empty,
-                    // and the extension comes from whatever it holds then.
+                    // Example: base "Movie.mp4" and title 3 give "Movie - Title 3.mp4".
                     var newFileName = Path.GetFileNameWithoutExtension(baseName) + " - Title " + (dvdInfo.DVDTitle as Title).TitleNumber + Path.GetExtension(baseName);
 
                     Log.Debug(string.Format("New file name is: {0}", newFileName));

@@ -76,16 +76,18 @@ namespace FreeDVDVideoConverter
 
         private void OnInputButtonClick(object sender, EventArgs e)
         {
-            FolderBrowserDialog dlgIn = new FolderBrowserDialog();
-            if (DialogResult.OK != dlgIn.ShowDialog())
+            using (FolderBrowserDialog dlgIn = new FolderBrowserDialog())
             {
-                return;
+                if (DialogResult.OK != dlgIn.ShowDialog())
+                {
+                    return;
+                }
+                if (!inputComboBox.Items.Contains(dlgIn.SelectedPath))
+                {
+                    inputComboBox.Items.Add(dlgIn.SelectedPath);
+                }
+                inputComboBox.SelectedItem = dlgIn.SelectedPath;
             }
-            if (!inputComboBox.Items.Contains(dlgIn.SelectedPath))
-            {
-                inputComboBox.Items.Add(dlgIn.SelectedPath);
-            }
-            inputComboBox.SelectedItem = dlgIn.SelectedPath;
         }
 
         private void OnSecondaryChanged(object sender, EventArgs e)
@@ -316,8 +318,11 @@ namespace FreeDVDVideoConverter
                 }
             }
 
-            (cultureMenu.DropDownItems[iOldIndex] as ToolStripMenuItem).Checked = false;
-            (cultureMenu.DropDownItems[iNewIndex] as ToolStripMenuItem).Checked = true;
+            // A language that has no item in the menu leaves the checks as they are.
+            if (iOldIndex >= 0)
+                (cultureMenu.DropDownItems[iOldIndex] as ToolStripMenuItem).Checked = false;
+            if (iNewIndex >= 0)
+                (cultureMenu.DropDownItems[iNewIndex] as ToolStripMenuItem).Checked = true;
 
             // Every registered form is relocalized, and the culture is then written so it
             // persists.
@@ -394,23 +399,25 @@ namespace FreeDVDVideoConverter
 
         private void OnBrowseOutputFolder(object sender, EventArgs e)
         {
-            FolderBrowserDialog dlgOut = new FolderBrowserDialog();
-            // The starting path is preset only when the current output folder exists.
-            if (Directory.Exists(getOutputFolder()))
+            using (FolderBrowserDialog dlgOut = new FolderBrowserDialog())
             {
-                dlgOut.SelectedPath = getOutputFolder();
-            }
-
-            if (DialogResult.OK == dlgOut.ShowDialog())
-            {
-                outputFolderTextBox.Text = dlgOut.SelectedPath;
-                // Focus goes to the text box only while no conversion is running.
-                if (!IsConverting())
+                // The starting path is preset only when the current output folder exists.
+                if (Directory.Exists(getOutputFolder()))
                 {
-                    outputFolderTextBox.Focus();
+                    dlgOut.SelectedPath = getOutputFolder();
                 }
-                // The chosen path goes through the same validation and saving as a typed path.
-                SetOutputFolderText();
+
+                if (DialogResult.OK == dlgOut.ShowDialog())
+                {
+                    outputFolderTextBox.Text = dlgOut.SelectedPath;
+                    // Focus goes to the text box only while no conversion is running.
+                    if (!IsConverting())
+                    {
+                        outputFolderTextBox.Focus();
+                    }
+                    // The chosen path goes through the same validation and saving as a typed path.
+                    SetOutputFolderText();
+                }
             }
         }
 

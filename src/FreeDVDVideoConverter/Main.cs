@@ -175,7 +175,7 @@ namespace FreeDVDVideoConverter
             info.OriginalVideoWidth = title.Resolution.Width;
             // New entries start checked, so a fresh load selects every title for conversion.
             info.Checked = true;
-            return new ConversionItem(PN.LastInputFolder.ToString(), outputFolderTextBox.Text, info, null);
+            return new ConversionItem(GetProvider().getString(PN.LastInputFolder.ToString()), outputFolderTextBox.Text, info, null);
         }
 
         private IList<ConversionItem> GetCheckedItems()
