@@ -318,7 +318,7 @@ namespace FreeDVDVideoConverter
                 }
             }
 
-            // A language that has no item in the menu leaves the checks as they are.
+            // A language that has no item in the menu has no check to change.
             if (iOldIndex >= 0)
                 (cultureMenu.DropDownItems[iOldIndex] as ToolStripMenuItem).Checked = false;
             if (iNewIndex >= 0)
